@@ -1,0 +1,13 @@
+using Android.OS;
+using ChooseMyPhone.Interface;
+
+namespace ChooseMyPhone.Droid.Dependency
+{
+    public class AndroidMethods : IAndroidMethods
+    {
+        /// <summary>
+        /// Kills this process outright, so no further lifecycle callbacks run.
+        /// </summary>
+        public void CloseApp() => Process.KillProcess(Process.MyPid());
+    }
+}

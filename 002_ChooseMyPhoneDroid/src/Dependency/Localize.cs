@@ -1,0 +1,18 @@
+using System.Globalization;
+using System.Threading;
+using ChooseMyPhone.Interface;
+
+namespace ChooseMyPhone.Droid.Dependency
+{
+    public class Localize : ILocalize
+    {
+        /// <summary>
+        /// Sets both formatting and resource-lookup culture, for the calling thread only.
+        /// </summary>
+        public void SetLocale(CultureInfo ci)
+        {
+            Thread.CurrentThread.CurrentCulture = ci;
+            Thread.CurrentThread.CurrentUICulture = ci;
+        }
+    }
+}
