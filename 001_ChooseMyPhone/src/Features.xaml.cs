@@ -8,6 +8,7 @@ using ChooseMyPhone.SfListView;
 using System.Linq;
 using ChooseMyPhone.Common;
 using ChooseMyPhone.AppResources;
+using AppContext = ChooseMyPhone.Common.AppContext;
 
 namespace ChooseMyPhone
 {

@@ -1,11 +1,11 @@
 using System;
 using ChooseMyPhone.AppResources;
 using ChooseMyPhone.Common;
-using ChooseMyPhone.Common.Constant;
+using static ChooseMyPhone.Common.Constant;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using ChooseMyPhone.Interface;
-using ChooseMyPhone.CustomControls;
+using AppContext = ChooseMyPhone.Common.AppContext;
 
 namespace ChooseMyPhone.Pages
 {

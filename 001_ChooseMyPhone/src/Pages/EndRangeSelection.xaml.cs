@@ -2,13 +2,10 @@ namespace ChooseMyPhone.Pages
 {
     using System;
     using Interface;
-    using Setup;
     using AppResources;
     using ChooseMyPhone.Common;
-    using ChooseMyPhone.Logger;
     using ChooseMyPhone.Models;
-    using ChooseMyPhone.Service;
-    using ChooseMyPhone.Setup;
+    using AppContext = ChooseMyPhone.Common.AppContext;
     using Xamarin.Forms;
     using Xamarin.Forms.Xaml;
     using Syncfusion.SfPicker.XForms;

@@ -6,6 +6,7 @@ using ChooseMyPhone.Models;
 using ChooseMyPhone.Common;
 using ChooseMyPhone.AppResources;
 using ChooseMyPhone.Interface;
+using AppContext = ChooseMyPhone.Common.AppContext;
 
 namespace ChooseMyPhone.Pages
 {

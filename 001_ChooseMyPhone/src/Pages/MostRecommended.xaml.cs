@@ -4,6 +4,7 @@ using Xamarin.Forms.Xaml;
 using ChooseMyPhone;
 using ChooseMyPhone.Models;
 using ChooseMyPhone.Common;
+using AppContext = ChooseMyPhone.Common.AppContext;
 
 namespace ChooseMyPhone.Pages
 {

@@ -1,13 +1,13 @@
 using System;
 using Syncfusion.SfPicker.XForms;
 using ChooseMyPhone.AppResources;
-using ChooseMyPhone.ViewModels;
 using Xamarin.Forms;
 using ChooseMyPhone.Common;
 using Xamarin.Forms.Xaml;
 using ChooseMyPhone.Models;
-using ChooseMyPhone.Common.Constant;
+using static ChooseMyPhone.Common.Constant;
 using ChooseMyPhone.Interface;
+using AppContext = ChooseMyPhone.Common.AppContext;
 
 namespace ChooseMyPhone.Pages
 {

@@ -6,6 +6,7 @@ using System.Linq;
 using Xamarin.Forms;
 using ChooseMyPhone.Common;
 using ChooseMyPhone.AppResources;
+using AppContext = ChooseMyPhone.Common.AppContext;
 
 
 
