@@ -1,6 +1,7 @@
 using Android.OS;
 using ChooseMyPhone.Interface;
 
+[assembly: Xamarin.Forms.Dependency(typeof(ChooseMyPhone.Droid.Dependency.AndroidMethods))]
 namespace ChooseMyPhone.Droid.Dependency
 {
     public class AndroidMethods : IAndroidMethods

@@ -2,6 +2,7 @@ using System.Globalization;
 using System.Threading;
 using ChooseMyPhone.Interface;
 
+[assembly: Xamarin.Forms.Dependency(typeof(ChooseMyPhone.Droid.Dependency.Localize))]
 namespace ChooseMyPhone.Droid.Dependency
 {
     public class Localize : ILocalize

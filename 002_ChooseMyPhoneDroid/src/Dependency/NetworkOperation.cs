@@ -4,6 +4,7 @@ using Android.Content;
 using Android.Net;
 using Java.Lang;
 
+[assembly: Xamarin.Forms.Dependency(typeof(ChooseMyPhone.Droid.Dependency.NetworkOperation))]
 namespace ChooseMyPhone.Droid.Dependency
 {
     public class NetworkOperation : INetworkOperation
