@@ -9,6 +9,7 @@ namespace ChooseMyPhone.Common
             /// </summary>
             public static string DatabaseURL = "https://database.example/";
             public static string DatabaseURL1 = "https://database-test.example/";
+            public static string CatalogURL = System.Environment.GetEnvironmentVariable("CHOOSEMYPHONE_CATALOG_URL") ?? "https://catalog-db.example/";
             public static string Android = "Android";
             /// <summary>
             /// The colour is stored without a leading '#'.

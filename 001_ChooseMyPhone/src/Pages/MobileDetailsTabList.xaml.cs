@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using ChooseMyPhone.AppResources;
 using ChooseMyPhone.Common;
-using ChooseMyPhone.Common.Constant;
+using static ChooseMyPhone.Common.Constant;
 using ChooseMyPhone.Helpers;
 using ChooseMyPhone.Models;
 using ChooseMyPhone.SfListView;
@@ -12,7 +12,6 @@ using RestSharp.Portable;
 using RestSharp.Portable.HttpClient;
 using Newtonsoft.Json;
 using Syncfusion.SfBusyIndicator.XForms;
-using Syncfusion.SfListView.XForms;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -119,7 +118,7 @@ namespace ChooseMyPhone.Pages
                 }
                 finally
                 {
-                    var client = new RestClient("https://catalog-db.example/Mobile.json?auth=" + ChooseMyPhone.Common.AppContext.IdToken);
+                    var client = new RestClient(Misc.CatalogURL + "Mobile.json?auth=" + ChooseMyPhone.Common.AppContext.IdToken);
                     var request = new RestRequest(Method.GET);
                     request.AddHeader("content-type", "application/json");
                     IRestResponse response = await client.Execute(request);
