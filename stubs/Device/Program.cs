@@ -2,7 +2,8 @@
 // line from standard input and after each prints what the screen shows.
 // Gestures: tap X (a visible text, an image file name or an x:Name), pick V, drag N TEXT (move the row
 // TEXT to the Nth place), tab TITLE, back, answer TEXT (an alert's button), network off | network on,
-// wait S (lets posted work and timers run S seconds).
+// wait S (lets posted work, answers from the network and timers run S seconds on the device's clock).
+// After any other gesture the screen is printed once the work it posted has run.
 using System;
 using System.Globalization;
 using System.Linq;
@@ -29,7 +30,7 @@ public static class Program
         AndroidPlatform.StartMainThread();
         var launcher = Assembly.Load("ChooseMyPhone.Droid").GetTypes()
             .First(type => type.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true);
-        AndroidPlatform.Looper.Post(state => Activity.Start(launcher), null);
+        Activity.Start(launcher);
         AndroidPlatform.Looper.RunUntilIdle(Settle);
         PrintScreen();
         string line;
@@ -40,18 +41,15 @@ public static class Program
                 continue;
             }
             Console.WriteLine("> " + line.Trim());
-            AndroidPlatform.Looper.Post(state =>
+            try
             {
-                try
-                {
-                    Gesture(line.Trim());
-                }
-                catch (NotOnScreen e)
-                {
-                    Console.WriteLine("device: " + e.Message);
-                }
-            }, null);
-            AndroidPlatform.Looper.RunUntilIdle(Settle);
+                Gesture(line.Trim());
+            }
+            catch (NotOnScreen e)
+            {
+                Console.WriteLine("device: " + e.Message);
+            }
+            AndroidPlatform.Looper.RunPosted();
             PrintScreen();
         }
     }
@@ -98,6 +96,7 @@ public static class Program
                 ConnectivityManager.NetworkOn = rest == "on";
                 break;
             case "wait":
+                AndroidPlatform.Looper.RunUntilIdle(Settle);
                 AndroidPlatform.AdvanceClock(TimeSpan.FromSeconds(double.Parse(rest, CultureInfo.InvariantCulture)));
                 break;
             default:

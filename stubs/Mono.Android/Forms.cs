@@ -141,6 +141,15 @@ namespace Xamarin.Forms.Platform.Android
         public override void OperationCompleted() => Interlocked.Decrement(ref operations);
         public override SynchronizationContext CreateCopy() => this;
 
+        /// <summary>Runs the work posted so far and what it posts in turn, without waiting for more.</summary>
+        public void RunPosted()
+        {
+            while (queue.TryTake(out var work))
+            {
+                work();
+            }
+        }
+
         /// <summary>
         /// Runs posted work until none is left and every async operation is done or waits on an alert
         /// (at most the given time).
