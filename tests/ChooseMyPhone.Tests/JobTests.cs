@@ -147,9 +147,9 @@ namespace ChooseMyPhone.Tests
         {
             var home = Phone.NewHome();
             Directory.CreateDirectory(Path.Combine(home, "Plugin.Settings"));
-            File.WriteAllText(Path.Combine(home, "Plugin.Settings", "settings.txt"), "rating_key\t1/1/2020 12:00:00 AM\n");
-            var run = Phone.Run(ToFeatures + "; tap Shoot pictures; tap Done; wait 40", home: home);
-            Assert.Contains("alert: Enjoying the app?", run.Screen(6));
+            File.WriteAllText(Path.Combine(home, "Plugin.Settings", "settings.txt"), "rating_key\t01/13/2026 00:00:00\n");
+            var run = Phone.Run("tap हिंदी; " + ToFeatures + "; tap फ़ोटो खींचना; tap हो गया; wait 40", home: home);
+            Assert.Contains("alert: ऐप पसंद आया? कृपया Play Store पर रेटिंग दें। [अभी रेटिंग दें] [बाद में याद दिलाएँ]", run.Screen(7));
         }
 
         [Fact]

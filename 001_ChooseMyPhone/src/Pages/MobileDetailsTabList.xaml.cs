@@ -267,19 +267,19 @@ namespace ChooseMyPhone.Pages
                             if (answer)
                             {
                                 Device.OpenUri(new Uri("market://details?id=com.lorridor.ChooseMyPhone"));
-                                Settings.Rating = DateTime.Today.AddDays(30).ToString();
+                                Settings.Rating = DateTime.Today.AddDays(30).ToString(System.Globalization.CultureInfo.InvariantCulture);
                             }
                         }
                         else
                         {
-                            var checkDate = Convert.ToDateTime(Settings.Rating);
+                            var checkDate = Convert.ToDateTime(Settings.Rating, System.Globalization.CultureInfo.InvariantCulture);
                             if (checkDate.Date < DateTime.Now.Date)
                             {
                                 bool answer = await DisplayAlert("", AppResources.AppResources.rating, AppResources.AppResources.ratingok, AppResources.AppResources.remindlater);
                                 if (answer)
                                 {
                                     Device.OpenUri(new Uri("market://details?id=com.lorridor.ChooseMyPhone"));
-                                    Settings.Rating = DateTime.Today.AddDays(30).ToString();
+                                    Settings.Rating = DateTime.Today.AddDays(30).ToString(System.Globalization.CultureInfo.InvariantCulture);
                                 }
                             }
                         }
