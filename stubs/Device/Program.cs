@@ -3,7 +3,7 @@
 // Gestures: tap X (a visible text, an image file name or an x:Name), pick V, drag N TEXT (move the row
 // TEXT to the Nth place), tab TITLE, back, answer TEXT (an alert's button), network off | network on,
 // wait S (lets posted work, answers from the network and timers run S seconds on the device's clock).
-// After any other gesture the screen is printed once the work it posted has run.
+// After any other gesture the screen is printed once the work it posted has run. The device is set to en-US.
 using System;
 using System.Globalization;
 using System.Linq;

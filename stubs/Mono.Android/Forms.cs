@@ -123,20 +123,6 @@ namespace Xamarin.Forms.Platform.Android
 
         public override void Post(SendOrPostCallback d, object state) => queue.Add(() => d(state));
 
-        public override void Send(SendOrPostCallback d, object state)
-        {
-            if (Thread.CurrentThread == Thread)
-            {
-                d(state);
-                return;
-            }
-            using (var done = new ManualResetEventSlim())
-            {
-                Post(s => { d(s); done.Set(); }, state);
-                done.Wait();
-            }
-        }
-
         public override void OperationStarted() => Interlocked.Increment(ref operations);
         public override void OperationCompleted() => Interlocked.Decrement(ref operations);
         public override SynchronizationContext CreateCopy() => this;
@@ -188,8 +174,6 @@ namespace Xamarin.Forms.Platform.Android
 
         /// <summary>The device's clock since start; timers fire when the device moves it.</summary>
         public static TimeSpan Clock { get; private set; }
-
-        public static IReadOnlyList<Page> ModalStack => Navigation.ModalStack;
 
         public static Page TopPage => Navigation.ModalStack.LastOrDefault() ?? Application.Current?.MainPage;
 

@@ -8,10 +8,7 @@ namespace RestSharp.Portable
 {
     public enum Method
     {
-        GET,
-        POST,
-        PUT,
-        DELETE
+        GET
     }
 
     public interface IRestResponse
