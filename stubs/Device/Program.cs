@@ -134,7 +134,7 @@ public static class Program
             yield break;
         }
         yield return element;
-        foreach (var child in Children(element).Where(child => child != null))
+        foreach (var child in Children(element))
         {
             foreach (var descendant in Visible(child))
             {
@@ -161,7 +161,7 @@ public static class Program
 
     private static System.Collections.Generic.IEnumerable<Element> Children(Element element)
     {
-        return element is TabbedPage tabs ? new Element[] { tabs.CurrentPage } : ((IElementController)element).LogicalChildren.ToArray();
+        return (element is TabbedPage tabs ? new Element[] { tabs.CurrentPage } : ((IElementController)element).LogicalChildren.ToArray()).Where(child => child != null);
     }
 
     private static void Print(Element element)
@@ -204,7 +204,7 @@ public static class Program
                 Console.WriteLine("ad banner: " + ad.AdSize.Name + " " + ad.AdUnitId);
                 return;
         }
-        foreach (var child in Children(element).Where(child => child != null))
+        foreach (var child in Children(element))
         {
             Print(child);
         }

@@ -27,7 +27,7 @@ namespace ChooseMyPhone.Tests
             listener.Start();
             var port = ((IPEndPoint)listener.LocalEndpoint).Port;
             listener.Stop();
-            using var server = Start("CatalogServer.dll", port + " " + (catalog ?? StubCatalog), home);
+            using var server = Start("CatalogServer.dll", port + " " + (catalog ?? StubCatalog));
             for (var tries = 0; tries < 100 && !Listening(port); tries++)
             {
                 Thread.Sleep(100);
@@ -64,7 +64,7 @@ namespace ChooseMyPhone.Tests
             }
         }
 
-        private static Process Start(string program, string arguments, string home, string catalogUrl = null)
+        private static Process Start(string program, string arguments, string home = null, string catalogUrl = null)
         {
             var start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, program) + " " + arguments)
             {
@@ -72,7 +72,7 @@ namespace ChooseMyPhone.Tests
                 RedirectStandardOutput = true,
                 RedirectStandardError = program == "CatalogServer.dll",
             };
-            start.Environment["XDG_DATA_HOME"] = home ?? NewHome();
+            start.Environment["XDG_DATA_HOME"] = home;
             start.Environment["CHOOSEMYPHONE_CATALOG_URL"] = catalogUrl;
             start.StandardOutputEncoding = System.Text.Encoding.UTF8;
             return Process.Start(start);
