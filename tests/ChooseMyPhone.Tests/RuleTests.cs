@@ -69,6 +69,9 @@ namespace ChooseMyPhone.Tests
             list.Drag(screen, 1);
             Assert.Same(screen, list.DisplayItems.OfType<ToDoItem>().First());
             Assert.Same(screen, Common.AppContext.ListViewData[0]);
+            list.Drag(screen, 20);
+            Assert.Same(screen, list.DisplayItems.OfType<ToDoItem>().First());
+            Assert.Same(screen, Common.AppContext.ListViewData[0]);
         }
     }
 }

@@ -52,8 +52,8 @@ namespace ChooseMyPhone.Behaviors
                     e.Cancel = true;
                 }
             }
-            // The shared list is updated on every drop, including one cancelled above.
-            if (e.Action == DragAction.Drop)
+            // The shared list is updated on every drop that is not cancelled above, as the view is.
+            if (e.Action == DragAction.Drop && !e.Cancel)
             {
                 // The item is found by Name, so duplicate names would move the first match.
                 var oldIndex = AppContext.ListViewData.IndexOf(x => x.Name == itemData.Name);
