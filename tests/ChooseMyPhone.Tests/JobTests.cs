@@ -155,11 +155,12 @@ namespace ChooseMyPhone.Tests
         [Fact]
         public void J11BackAsksBeforeClosingAndElsewhereGoesBack()
         {
-            var stay = Phone.Run("back; answer No; tap personal.png; back");
+            var stay = Phone.Run("back; answer No; tap personal.png; back; tap हिंदी; back; answer नहीं");
             Assert.Contains("alert: Do you want to close the app? [Yes] [No]", stay.Screen(1));
             Assert.StartsWith("answer No\n== DeviceUse\n", stay.Screen(2));
             Assert.DoesNotContain("alert:", stay.Screen(2));
             Assert.StartsWith("back\n== DeviceUse\n", stay.Screen(4));
+            Assert.StartsWith("answer नहीं\n== DeviceUse\nlabel: Eng\n", stay.Screen(7));
             var close = Phone.Run("back; answer Yes; tap personal.png");
             Assert.EndsWith("answer Yes\nprocess killed\n", close.Output);
             Assert.Equal(0, close.ExitCode);

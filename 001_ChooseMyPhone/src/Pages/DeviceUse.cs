@@ -104,7 +104,6 @@ namespace ChooseMyPhone.Pages
 			{
 				CommonHelper.SetLocale("en-US");
 			}
-			base.OnBackButtonPressed();
 			Device.BeginInvokeOnMainThread(async () =>
 			{
 				if (await DisplayAlert("", AppResources.AppResources.CloseApp, AppResources.AppResources.Yes, AppResources.AppResources.No))
