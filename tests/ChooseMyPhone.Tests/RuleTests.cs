@@ -31,9 +31,9 @@ namespace ChooseMyPhone.Tests
         [Fact]
         public void AVariantNextToItsTwinIsDropped()
         {
-            var run = Phone.Run("tap personal.png; pick 42000; tap btnStartingRangeOk; pick 50000; tap btnEndingRangeOk; tap Shoot pictures; tap Done; wait 1; tap next.png", Phone.TestCatalog);
-            Assert.Contains("tabs: [Most recommended] | Meets specification\n", run.Screen(8));
-            Assert.Equal(new[] { "Nova 8GB", "Plain" }, JobTests.Titles(run.Screen(8)).Concat(JobTests.Titles(run.Screen(9))));
+            var run = Phone.Run("tap personal.png; pick 42000; tap btnStartingRangeOk; pick 50000; tap btnEndingRangeOk; tap Shoot pictures; tap Done; wait 1; tap next.png; tap next.png", Phone.TestCatalog);
+            Assert.Contains("tabs: [Most recommended] | Meets specification | Better option\n", run.Screen(8));
+            Assert.Equal(new[] { "Nova 8GB", "Plain", "Solo" }, new[] { 8, 9, 10 }.SelectMany(screen => JobTests.Titles(run.Screen(screen))));
         }
 
         [Fact]

@@ -205,7 +205,7 @@ namespace ChooseMyPhone.Pages
                         {
                             if (previous == item.variant)
                             {
-                                mobile = mobiles.GroupBy(x => x.variant).Select(y => y.Last()).ToList();
+                                mobile = mobiles.GroupBy(x => x.variant).Where(y => y.Count() > 1).Select(y => y.Last()).ToList();
                                 mobile.RemoveAll(x => x.variant == null);
                                 mobiles = mobiles.Except(mobile).ToList();
                             }
