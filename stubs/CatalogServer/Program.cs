@@ -1,6 +1,7 @@
 // Stand-in for the online phone catalog (a realtime database that answers GET <base>/Mobile.json?auth=...).
-// Serves its data file over HTTP on 127.0.0.1: GET /Mobile.json answers the file, whatever the auth query;
-// any other path is 404. Usage: CatalogServer PORT [FILE], FILE being Mobile.json beside it by default.
+// Serves its data file over HTTP on 127.0.0.1: GET /Mobile.json answers the file to a request that carries a
+// sign-in token in its auth query, and 401 to one without; any other path is 404.
+// Usage: CatalogServer PORT [FILE], FILE being Mobile.json beside it by default.
 using System;
 using System.IO;
 using System.Net;
@@ -19,8 +20,9 @@ public static class Program
         {
             var context = listener.GetContext();
             var found = context.Request.HttpMethod == "GET" && context.Request.Url.AbsolutePath == "/Mobile.json";
-            var body = found ? File.ReadAllBytes(file) : Encoding.UTF8.GetBytes("null");
-            context.Response.StatusCode = found ? 200 : 404;
+            var signedIn = !string.IsNullOrEmpty(context.Request.QueryString["auth"]);
+            var body = found && signedIn ? File.ReadAllBytes(file) : Encoding.UTF8.GetBytes("null");
+            context.Response.StatusCode = !found ? 404 : signedIn ? 200 : 401;
             context.Response.ContentType = "application/json";
             context.Response.OutputStream.Write(body, 0, body.Length);
             context.Response.Close();

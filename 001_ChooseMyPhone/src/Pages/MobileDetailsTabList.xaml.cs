@@ -110,6 +110,7 @@ namespace ChooseMyPhone.Pages
 
                     var authProvider = new FirebaseAuthProvider(new FirebaseConfig("YOUR_FIREBASE_API_KEY"));
                     var auth = await authProvider.SignInAnonymouslyAsync();
+                    ChooseMyPhone.Common.AppContext.IdToken = auth.FirebaseToken;
                 }
                 catch (Exception ex)
                 {
