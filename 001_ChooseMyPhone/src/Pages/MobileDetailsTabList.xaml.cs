@@ -114,8 +114,11 @@ namespace ChooseMyPhone.Pages
                 }
                 catch (Exception ex)
                 {
-                    ChooseMyPhone.Common.AppContext.IdToken = ex.ToString().Split(':')[8].Split(',')[0].TrimStart('"').TrimEnd('"');
-                    ChooseMyPhone.Common.AppContext.IdToken = ChooseMyPhone.Common.AppContext.IdToken.Substring(2, ChooseMyPhone.Common.AppContext.IdToken.Length - 2);
+                    if (ex.ToString().Split(':').Length > 8)
+                    {
+                        ChooseMyPhone.Common.AppContext.IdToken = ex.ToString().Split(':')[8].Split(',')[0].TrimStart('"').TrimEnd('"');
+                        ChooseMyPhone.Common.AppContext.IdToken = ChooseMyPhone.Common.AppContext.IdToken.Substring(2, ChooseMyPhone.Common.AppContext.IdToken.Length - 2);
+                    }
                 }
                 finally
                 {
