@@ -14,7 +14,6 @@ namespace ChooseMyPhone.Pages
 	{
 		public DeviceUse()
 		{
-			var abv = System.Globalization.CultureInfo.CurrentCulture.TwoLetterISOLanguageName;
 			InitializeComponent();
 
 			lblLanguage.FontSize = Device.OnPlatform<int>(16, 20, 22);

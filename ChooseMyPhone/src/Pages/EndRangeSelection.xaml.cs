@@ -11,7 +11,7 @@ namespace ChooseMyPhone.Pages
     using Syncfusion.SfPicker.XForms;
 
     [XamlCompilation(XamlCompilationOptions.Compile)]
-    public partial class EndRangeSelection : global::Xamarin.Forms.ContentPage
+    public partial class EndRangeSelection : ContentPage
     {
         public EndRangeSelection()
         {

@@ -157,11 +157,10 @@ namespace ChooseMyPhone.SfListView
             names.Add(AppResources.AppResources.Game);
             names.Add(AppResources.AppResources.InbuildStorage);
 
-            List<string> foodNames = names;
-            for (int i = 0; i < foodNames.Count(); i++)
+            for (int i = 0; i < names.Count(); i++)
             {
                 // Only Name is set, so CategoryName stays null and IsDone starts false.
-                ToDoItem item = new ToDoItem() { Name = foodNames[i] };
+                ToDoItem item = new ToDoItem() { Name = names[i] };
                 toDoList.Add(item);
             }
 
