@@ -22,7 +22,7 @@ namespace ChooseMyPhone.Pages
     {
         public MobileDetailsTabList()
         {
-            this.BarBackgroundColor = Color.FromHex("#753740");
+            this.BarBackgroundColor = Color.FromHex(Misc.BackgroundColor);
 
             int busyIndicatorSize = 150;
             switch (Device.RuntimePlatform)
@@ -39,7 +39,7 @@ namespace ChooseMyPhone.Pages
             {
                 ViewBoxWidth = busyIndicatorSize,
                 ViewBoxHeight = busyIndicatorSize,
-                BackgroundColor = Color.FromHex("#753740"),
+                BackgroundColor = Color.FromHex(Misc.BackgroundColor),
                 VerticalOptions = LayoutOptions.FillAndExpand,
                 AnimationType = Syncfusion.SfBusyIndicator.XForms.AnimationTypes.Battery,
                 TextColor = Color.White,
@@ -72,7 +72,7 @@ namespace ChooseMyPhone.Pages
                 HeightRequest = 55,
                 WidthRequest = 280,
                 BackgroundColor = Color.White,
-                TextColor = Color.FromHex("#753740"),
+                TextColor = Color.FromHex(Misc.BackgroundColor),
                 HorizontalOptions = LayoutOptions.Center,
                 Margin = new Thickness(0, 30, 0, 30),
                 VerticalOptions = LayoutOptions.EndAndExpand
@@ -90,7 +90,7 @@ namespace ChooseMyPhone.Pages
                     },
                     HorizontalOptions = LayoutOptions.FillAndExpand,
                     VerticalOptions = LayoutOptions.FillAndExpand,
-                    BackgroundColor = Color.FromHex("#753740")
+                    BackgroundColor = Color.FromHex(Misc.BackgroundColor)
                 }
             };
 
@@ -99,9 +99,9 @@ namespace ChooseMyPhone.Pages
                 Navigation.PushModalAsync(ChooseMyPhone.App.DeviceUsePage());
             };
 
-            this.BarBackgroundColor = Color.FromHex("#753740");
+            this.BarBackgroundColor = Color.FromHex(Misc.BackgroundColor);
             Children.Add(content);
-            this.BackgroundColor = Color.FromHex("#753740");
+            this.BackgroundColor = Color.FromHex(Misc.BackgroundColor);
             List<MobileModel> mobiles = new List<MobileModel>();
             Device.BeginInvokeOnMainThread(async () =>
             {
@@ -262,7 +262,6 @@ namespace ChooseMyPhone.Pages
             {
                 if (Navigation.ModalStack.LastOrDefault() == this)
                 {
-                    Xamarin.Forms.Application.Current.MainPage.ToString();
                     Device.BeginInvokeOnMainThread(async () =>
                     {
                         if (string.IsNullOrEmpty(Settings.Rating))
