@@ -4,20 +4,20 @@ using Xunit;
 
 namespace ChooseMyPhone.Tests
 {
-    /// <summary>One test a job of shared/JOBS.md, each started from the MainLauncher activity.</summary>
+    /// <summary>One test a job, each started from the MainLauncher activity.</summary>
     public class JobTests
     {
         private const string ToFeatures = "tap personal.png; tap btnStartingRangeOk; tap btnEndingRangeOk";
 
         [Fact]
-        public void J1StartShowsTheStartScreen()
+        public void StartShowsTheStartScreen()
         {
             var start = Phone.Run("").Screen(0);
             Assert.StartsWith("== DeviceUse\nlabel: हिंदी\nlabel: What is your phone for?\nlabel: Personal\nimage: personal.png\nlabel: Business\nimage: business.png\n", start);
         }
 
         [Fact]
-        public void J2LanguageSwitchesEveryScreenAndKeepsTheResults()
+        public void LanguageSwitchesEveryScreenAndKeepsTheResults()
         {
             var run = Phone.Run("tap हिंदी; tap personal.png; tap btnStartingRangeOk; tap btnEndingRangeOk; tap फ़ोटो खींचना; tap हो गया; wait 1; back; back; back; back; tap Eng");
             Assert.Contains("label: Eng\nlabel: आपका फ़ोन किस लिए है?\nlabel: व्यक्तिगत", run.Screen(1));
@@ -34,7 +34,7 @@ namespace ChooseMyPhone.Tests
         }
 
         [Fact]
-        public void J3UseOpensTheStartRangeAndOrdersByItsScore()
+        public void UseOpensTheStartRangeAndOrdersByItsScore()
         {
             const string Choices = "; pick 20000; tap btnStartingRangeOk; pick 25000; tap btnEndingRangeOk; tap Shoot pictures; tap Long battery life; tap Done; wait 1; tap next.png";
             var personal = Phone.Run("tap personal.png" + Choices, Phone.TestCatalog);
@@ -46,7 +46,7 @@ namespace ChooseMyPhone.Tests
         }
 
         [Fact]
-        public void J4StartRangeOffersFiveToFiftyThousandAndStoresThePick()
+        public void StartRangeOffersFiveToFiftyThousandAndStoresThePick()
         {
             var run = Phone.Run("tap personal.png; tap btnStartingRangeOk; back; pick 20000; tap btnStartingRangeOk");
             Assert.Contains("entries: 5000 6000 7000 [8000] 9000 10000", run.Screen(1));
@@ -57,7 +57,7 @@ namespace ChooseMyPhone.Tests
         }
 
         [Fact]
-        public void J5EndRangeStoresThePickAndOpensTheFeatures()
+        public void EndRangeStoresThePickAndOpensTheFeatures()
         {
             var run = Phone.Run("tap personal.png; pick 10000; tap btnStartingRangeOk; pick 15000; tap btnEndingRangeOk; tap Shoot pictures; tap Done; wait 1; tap next.png", Phone.TestCatalog);
             Assert.Contains("entries: 11000 12000 13000 [14000] 15000 16000 17000 18000 19000 20000\n", run.Screen(3));
@@ -67,7 +67,7 @@ namespace ChooseMyPhone.Tests
         }
 
         [Fact]
-        public void J6FeaturesTickDragAndDone()
+        public void FeaturesTickDragAndDone()
         {
             var run = Phone.Run(ToFeatures + "; tap Done; answer Ok; tap Play games; tap Take selfies; tap Play games; drag 1 Take selfies; network off; tap Done; answer Ok; network on; tap Done");
             var rows = run.Screen(3);
@@ -86,7 +86,7 @@ namespace ChooseMyPhone.Tests
         }
 
         [Fact]
-        public void J7ResultsLoadThenShowTheTabsOrNoPhone()
+        public void ResultsLoadThenShowTheTabsOrNoPhone()
         {
             var run = Phone.Run("tap personal.png; pick 20000; tap btnStartingRangeOk; pick 25000; tap btnEndingRangeOk; tap Shoot pictures; tap Long battery life; tap Done; wait 1", Phone.TestCatalog);
             Assert.Contains("busy indicator: Battery\nlabel: Finding the best phones for you...\n", run.Screen(8));
@@ -99,7 +99,7 @@ namespace ChooseMyPhone.Tests
         }
 
         [Fact]
-        public void J8TabArrowsMoveBetweenTabsAndRefreshStartsAgain()
+        public void TabArrowsMoveBetweenTabsAndRefreshStartsAgain()
         {
             var three = Phone.Run("tap personal.png; pick 20000; tap btnStartingRangeOk; pick 25000; tap btnEndingRangeOk; tap Shoot pictures; tap Done; wait 1; tap next.png; tap next.png; tap previous.png; tap previous.png; tap refresh.png", Phone.TestCatalog);
             Assert.Contains("tabs: Most recommended | [Meets specification] | Better option\n", three.Screen(9));
@@ -117,7 +117,7 @@ namespace ChooseMyPhone.Tests
         }
 
         [Fact]
-        public void J9StoreButtonsOpenThePhonesLinks()
+        public void StoreButtonsOpenThePhonesLinks()
         {
             var run = Phone.Run(ToFeatures + "; tap Shoot pictures; tap Done; wait 1; tap Buy on Flipkart; tap Buy on Amazon; tap next.png");
             Assert.Contains("opened: https://www.flipkart.com/nimbus-n5-3gb\n", run.Screen(7));
@@ -128,7 +128,7 @@ namespace ChooseMyPhone.Tests
         }
 
         [Fact]
-        public void J10RatingAsksAfterFortySecondsUntilRated()
+        public void RatingAsksAfterFortySecondsUntilRated()
         {
             var home = Phone.NewHome();
             var later = Phone.Run(ToFeatures + "; tap Shoot pictures; tap Done; wait 39; wait 1; answer Remind me later", home: home);
@@ -143,7 +143,7 @@ namespace ChooseMyPhone.Tests
         }
 
         [Fact]
-        public void J10RatingAsksAgainAfterTheStoredDate()
+        public void RatingAsksAgainAfterTheStoredDate()
         {
             var home = Phone.NewHome();
             Directory.CreateDirectory(Path.Combine(home, "Plugin.Settings"));
@@ -153,7 +153,7 @@ namespace ChooseMyPhone.Tests
         }
 
         [Fact]
-        public void J11BackAsksBeforeClosingAndElsewhereGoesBack()
+        public void BackAsksBeforeClosingAndElsewhereGoesBack()
         {
             var stay = Phone.Run("back; answer No; tap personal.png; back; tap हिंदी; back; answer नहीं");
             Assert.Contains("alert: Do you want to close the app? [Yes] [No]", stay.Screen(1));
@@ -167,7 +167,7 @@ namespace ChooseMyPhone.Tests
         }
 
         [Fact]
-        public void J12AdBannerOnTheChoiceScreens()
+        public void AdBannerOnTheChoiceScreens()
         {
             var run = Phone.Run("tap personal.png; tap btnStartingRangeOk; tap btnEndingRangeOk");
             for (var screen = 0; screen < 3; screen++)
